@@ -571,7 +571,10 @@ public class war_datahandle : MonoBehaviour
     public void nextCount()
     {
         bigsweet.Play("idle", -1, 0);
-        bigfail.Play("idle", -1, 0);
+        if (bigfail != null)
+        {
+            bigfail.Play("idle", -1, 0);
+        }
         m_progress = 0;
         character_level = 1;
         progress_image.GetComponent<Image>().fillAmount = m_progress;
