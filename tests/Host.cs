@@ -51,6 +51,13 @@ public abstract class Host
         return o;
     }
 
+    /// <summary>Four bins with their animators, 250 px apart at the height 300.</summary>
+    protected static void Bins(GameObject parent, params string[] names)
+    {
+        for (int i = 0; i != names.Length; i++)
+            At(With<Animator>(names[i], parent).gameObject, 150 + 250 * i, 300);
+    }
+
     protected static GameObject[] Many<T>(string name, int count, GameObject parent = null) where T : Component, new()
     {
         GameObject[] all = new GameObject[count];
