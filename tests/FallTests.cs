@@ -68,12 +68,8 @@ public class FallTests : Host
         lanes = () => data.food_lanes;
         data.foods_icons = Array.ConvertAll(Many<Image>("icon", 3), o => o.transform);
         data.small_icons = Sprites("icon", 5);
-        data.m_star_pic = new Sprite();
-        data.m_empty_star_pic = new Sprite();
-        data.m_stars = Many<Image>("star", 20);
+        Stars(data, 20);
         data.big_light_show = Many<Animator>("light", 4);
-        data.button_award = With<Animator>("award").transform;
-        data.award_garbage_star = Many<Image>("award_star", 5);
         data.dun_star = Many<Animator>("dun", 4);
         data.show_indicator = Array.ConvertAll(Many<Image>("indicator", 4), o => o.transform);
         Engine.Step(1);

@@ -97,6 +97,27 @@ public abstract class Host
     protected static Sprite SpriteOf(GameObject o) => o.GetComponent<Image>().sprite;
     protected static Vector3 ScaleOf(GameObject o) => o.transform.localScale;
 
+    /// <summary>The score texts and sounds of a game's datahandle; the games name them alike.</summary>
+    protected static void Scores(dynamic data)
+    {
+        GameObject right_scores = With<Text>("right_scores").gameObject;
+        right_scores.AddComponent<Animator>();
+        data.right_scores = right_scores;
+        data.score_show = With<Text>("score_show").gameObject;
+        data.fitsound = With<AudioSource>("fit");
+        data.endsound = With<AudioSource>("end");
+    }
+
+    /// <summary>The star pictures, star rows and award button of a game's datahandle.</summary>
+    protected static void Stars(dynamic data, int count)
+    {
+        data.m_star_pic = new Sprite();
+        data.m_empty_star_pic = new Sprite();
+        data.m_stars = Many<Image>("star", count);
+        data.button_award = With<Animator>("award").transform;
+        data.award_garbage_star = Many<Image>("award_star", 5);
+    }
+
     /// <summary>The objects that the games' datahandles and buttons look up under "Answers".</summary>
     protected static GameObject Panels()
     {

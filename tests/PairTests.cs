@@ -8,15 +8,17 @@ public class PairTests : Host
     static readonly string[] bins = { "other", "kitchen", "reuse", "harm" };
     Transform[] pairs;
 
-    /// <summary>Twenty cells: the item (a button) and its forbidden mark, with a small icon for the
-    /// untimed game.</summary>
-    void Cells<T>(GameObject answers, bool icons) where T : MonoBehaviour, new()
+    /// <summary>Twenty cells, each the item (a button) and its forbidden mark, with a small icon
+    /// for the untimed game, dealt from 4 other, 6 kitchen, 6 recyclable and 4 hazardous.</summary>
+    T Board<T, J>(bool icons) where T : MonoBehaviour, new() where J : MonoBehaviour, new()
     {
+        GameObject answers = Panels();
+        T data = With<T>("Datas", answers);
         pairs = new Transform[20];
         for (int i = 0; i != 20; i++)
         {
             pairs[i] = Make("pair" + i, answers).transform;
-            MonoBehaviour cell = Button<T>("cell", pairs[i].gameObject);
+            MonoBehaviour cell = Button<J>("cell", pairs[i].gameObject);
             cell.gameObject.AddComponent<Image>();
             if (cell is Double_judgeanswers judge)
                 judge.index = i;
@@ -26,32 +28,24 @@ public class PairTests : Host
             if (icons)
                 With<Image>("icon", pairs[i].gameObject);
         }
+        dynamic fields = data;
+        fields.garbage_pairs = pairs;
+        fields.m_images_other = Sprites("other", 4);
+        fields.m_images_kitchen = Sprites("kitchen", 6);
+        fields.m_images_reuse = Sprites("reuse", 6);
+        fields.m_images_harm = Sprites("harm", 4);
+        Scores(data);
+        return data;
     }
 
     Double_datahandle Double(bool time_circle = false)
     {
-        GameObject answers = Panels();
-        Double_datahandle data = With<Double_datahandle>("Datas", answers);
-        Cells<Double_judgeanswers>(answers, true);
-        data.garbage_pairs = pairs;
-        data.m_images_other = Sprites("other", 4);
-        data.m_images_kitchen = Sprites("kitchen", 6);
-        data.m_images_reuse = Sprites("reuse", 6);
-        data.m_images_harm = Sprites("harm", 4);
+        Double_datahandle data = Board<Double_datahandle, Double_judgeanswers>(true);
         data.m_garbage_icons = Sprites("icon", 5);
         data.titles = new[] { Make("title0").transform, Make("title1").transform };
         data.garbage_pets = Many<Animator>("pet", 4);
-        data.m_star_pic = new Sprite();
-        data.m_empty_star_pic = new Sprite();
-        data.m_stars = Many<Image>("star", 20);
+        Stars(data, 20);
         data.big_light_show = Many<Animator>("light", 4);
-        data.button_award = With<Animator>("award").transform;
-        data.award_garbage_star = Many<Image>("award_star", 5);
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
-        data.fitsound = With<AudioSource>("fit");
-        data.endsound = With<AudioSource>("end");
         data.time_circle = time_circle;
         data.time_animation = With<Animator>("time").gameObject;
         Engine.Step(3);
@@ -200,20 +194,8 @@ public class PairTests : Host
     [Fact]
     public void Double_speed_scores_pairs_counts_down_and_shows_the_result()
     {
-        GameObject answers = Panels();
-        Double_speed_datahandle data = With<Double_speed_datahandle>("Datas", answers);
-        Cells<Double_speed_judgeanswers>(answers, false);
-        data.garbage_pairs = pairs;
-        data.m_images_other = Sprites("other", 4);
-        data.m_images_kitchen = Sprites("kitchen", 6);
-        data.m_images_reuse = Sprites("reuse", 6);
-        data.m_images_harm = Sprites("harm", 4);
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
+        Double_speed_datahandle data = Board<Double_speed_datahandle, Double_speed_judgeanswers>(false);
         data.time_show = With<Text>("time").gameObject;
-        data.fitsound = With<AudioSource>("fit");
-        data.endsound = With<AudioSource>("end");
         data.init_time = 2;
         Engine.Step(3);
         ClearPair();

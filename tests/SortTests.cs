@@ -10,31 +10,31 @@ public class SortTests : Host
 
     static Vector3 Bin(string name) => GameObject.Find("Answers/" + name).transform.position;
 
-    Divide_datahandle Divide(bool time_circle = false)
+    /// <summary>The bins, the item and what both one-item games share.</summary>
+    T Single<T, D>(int sprites) where T : MonoBehaviour, new() where D : MonoBehaviour, new()
     {
         GameObject answers = Panels();
         Bins(answers, bins);
         garbage = At(With<Image>("garbage", answers).gameObject, 540, 1200);
-        garbage.AddComponent<Divide_drag>();
-        Divide_datahandle data = With<Divide_datahandle>("Datas", answers);
-        data.m_images_1 = Sprites("reuse", 50);
-        data.m_images_2 = Sprites("kitchen", 50);
-        data.m_images_3 = Sprites("harm", 50);
-        data.m_images_4 = Sprites("other", 50);
+        garbage.AddComponent<D>();
+        T data = With<T>("Datas", answers);
+        dynamic fields = data;
+        fields.m_images_1 = Sprites("reuse", sprites);
+        fields.m_images_2 = Sprites("kitchen", sprites);
+        fields.m_images_3 = Sprites("harm", sprites);
+        fields.m_images_4 = Sprites("other", sprites);
+        fields.wrongsound = With<AudioSource>("wrong");
+        Scores(data);
+        return data;
+    }
+
+    Divide_datahandle Divide(bool time_circle = false)
+    {
+        Divide_datahandle data = Single<Divide_datahandle, Divide_drag>(50);
         data.small_icons = Sprites("icon", 5);
         data.garbage_small_icon = With<Image>("icon").gameObject;
-        data.m_star_pic = new Sprite();
-        data.m_empty_star_pic = new Sprite();
-        data.m_stars = Many<Image>("star", 20);
+        Stars(data, 20);
         data.big_light_show = Many<Animator>("light", 4);
-        data.button_award = With<Animator>("award").transform;
-        data.award_garbage_star = Many<Image>("award_star", 5);
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
-        data.fitsound = With<AudioSource>("fit");
-        data.wrongsound = With<AudioSource>("wrong");
-        data.endsound = With<AudioSource>("end");
         data.time_circle = time_circle;
         data.time_animation = With<Animator>("time").gameObject;
         data.show_indicator = Make("indicator").transform;
@@ -171,22 +171,8 @@ public class SortTests : Host
 
     Divide_speed_datahandle DivideSpeed(int init_time)
     {
-        GameObject answers = Panels();
-        Bins(answers, bins);
-        garbage = At(With<Image>("garbage", answers).gameObject, 540, 1200);
-        garbage.AddComponent<Divide_speed_drag>();
-        Divide_speed_datahandle data = With<Divide_speed_datahandle>("Datas", answers);
-        data.m_images_1 = Sprites("reuse", 3);
-        data.m_images_2 = Sprites("kitchen", 3);
-        data.m_images_3 = Sprites("harm", 3);
-        data.m_images_4 = Sprites("other", 3);
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
+        Divide_speed_datahandle data = Single<Divide_speed_datahandle, Divide_speed_drag>(3);
         data.time_show = With<Text>("time").gameObject;
-        data.fitsound = With<AudioSource>("fit");
-        data.wrongsound = With<AudioSource>("wrong");
-        data.endsound = With<AudioSource>("end");
         data.init_time = init_time;
         Engine.Step(3);
         return data;
@@ -263,14 +249,10 @@ public class SortTests : Host
         data.m_images_kitchen = Sprites("kitchen", 3);
         data.m_images_reuse = Sprites("reuse", 3);
         data.m_images_harm = Sprites("harm", 3);
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
+        Scores(data);
+        data.wrongsound = With<AudioSource>("wrong");
         data.time_show = With<Text>("time").gameObject;
         data.big_score_show = GameObject.Find("Answers/gamewin/bigaward_panel/score_circle/Text");
-        data.fitsound = With<AudioSource>("fit");
-        data.wrongsound = With<AudioSource>("wrong");
-        data.endsound = With<AudioSource>("end");
         data.init_time = init_time;
         Engine.Step(3);
         return data;

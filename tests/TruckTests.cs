@@ -9,10 +9,13 @@ public class TruckTests : Host
     Transform[] pairs;
     GameObject cars;
 
-    /// <summary>Fifteen items with their sign, forbidden mark and small icon, the truck and the
-    /// panels; the items are dealt from 4 other, 4 kitchen, 4 recyclable and 3 hazardous.</summary>
-    void Scene<T>(GameObject answers) where T : MonoBehaviour, new()
+    /// <summary>Fifteen items with their sign, forbidden mark and small icon, the truck, the
+    /// panels and what both truck games share; the items are dealt from 4 other, 4 kitchen,
+    /// 4 recyclable and 3 hazardous.</summary>
+    T Scene<T, D>() where T : MonoBehaviour, new() where D : MonoBehaviour, new()
     {
+        GameObject answers = Panels();
+        T data = With<T>("Datas", answers);
         Make("teach", answers);
         Make("exercise", answers);
         cars = At(With<Image>("cars", With<Animator>("car", answers).gameObject).gameObject, 540, 600);
@@ -21,7 +24,7 @@ public class TruckTests : Host
         {
             pairs[i] = Make("pair" + i, answers).transform;
             GameObject item = At(With<Image>("item", pairs[i].gameObject).gameObject, 60 + 64 * i, 1400);
-            MonoBehaviour drag = item.AddComponent<T>();
+            MonoBehaviour drag = item.AddComponent<D>();
             if (drag is Quick_remember_drag one)
                 one.index = i;
             if (drag is Quick_remember_speed_drag two)
@@ -30,37 +33,30 @@ public class TruckTests : Host
             With<Image>("forbidden", pairs[i].gameObject);
             With<Image>("icon", pairs[i].gameObject);
         }
+        dynamic fields = data;
+        fields.garbage_pairs = pairs;
+        fields.cars = cars;
+        fields.m_images_other = Sprites("other", 4);
+        fields.m_images_kitchen = Sprites("kitchen", 4);
+        fields.m_images_reuse = Sprites("reuse", 4);
+        fields.m_images_harm = Sprites("harm", 3);
+        fields.m_garbage_icons = Sprites("icon", 5);
+        fields.m_images_cars = Sprites("car", 8);
+        fields.carsound = With<AudioSource>("car_sound");
+        fields.wrongsound = With<AudioSource>("wrong");
+        GameObject guan_scores = With<Text>("guan_scores").gameObject;
+        guan_scores.AddComponent<Animator>();
+        fields.guan_scores = guan_scores;
+        fields.guan_animation = With<Animator>("guan").gameObject;
+        Scores(data);
+        return data;
     }
 
     Quick_remember_datahandle Trucks(bool time_circle = false)
     {
-        GameObject answers = Panels();
-        Quick_remember_datahandle data = With<Quick_remember_datahandle>("Datas", answers);
-        Scene<Quick_remember_drag>(answers);
-        data.garbage_pairs = pairs;
-        data.cars = cars;
-        data.m_images_other = Sprites("other", 4);
-        data.m_images_kitchen = Sprites("kitchen", 4);
-        data.m_images_reuse = Sprites("reuse", 4);
-        data.m_images_harm = Sprites("harm", 3);
-        data.m_garbage_icons = Sprites("icon", 5);
-        data.m_images_cars = Sprites("car", 8);
-        data.carsound = With<AudioSource>("car_sound");
-        data.fitsound = With<AudioSource>("fit");
-        data.wrongsound = With<AudioSource>("wrong");
-        data.endsound = With<AudioSource>("end");
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
-        data.guan_scores = With<Text>("guan_scores").gameObject;
-        data.guan_scores.AddComponent<Animator>();
-        data.guan_animation = With<Animator>("guan").gameObject;
+        Quick_remember_datahandle data = Scene<Quick_remember_datahandle, Quick_remember_drag>();
         data.big_light_show = With<Animator>("light").gameObject;
-        data.button_award = With<Animator>("award").transform;
-        data.award_garbage_star = Many<Image>("award_star", 5);
-        data.m_stars = Many<Image>("star", 5);
-        data.m_star_pic = new Sprite();
-        data.m_empty_star_pic = new Sprite();
+        Stars(data, 5);
         data.time_circle = time_circle;
         data.time_animation = With<Animator>("time").gameObject;
         Engine.Step(3);
@@ -214,27 +210,7 @@ public class TruckTests : Host
     [Fact]
     public void Timed_trucks_score_by_combo_count_down_and_show_the_result()
     {
-        GameObject answers = Panels();
-        Quick_remember_speed_datahandle data = With<Quick_remember_speed_datahandle>("Datas", answers);
-        Scene<Quick_remember_speed_drag>(answers);
-        data.garbage_pairs = pairs;
-        data.cars = cars;
-        data.m_images_other = Sprites("other", 4);
-        data.m_images_kitchen = Sprites("kitchen", 4);
-        data.m_images_reuse = Sprites("reuse", 4);
-        data.m_images_harm = Sprites("harm", 3);
-        data.m_garbage_icons = Sprites("icon", 5);
-        data.m_images_cars = Sprites("car", 8);
-        data.carsound = With<AudioSource>("car_sound");
-        data.fitsound = With<AudioSource>("fit");
-        data.wrongsound = With<AudioSource>("wrong");
-        data.endsound = With<AudioSource>("end");
-        data.score_show = With<Text>("score_show").gameObject;
-        data.right_scores = With<Text>("right_scores").gameObject;
-        data.right_scores.AddComponent<Animator>();
-        data.guan_scores = With<Text>("guan_scores").gameObject;
-        data.guan_scores.AddComponent<Animator>();
-        data.guan_animation = With<Animator>("guan").gameObject;
+        Quick_remember_speed_datahandle data = Scene<Quick_remember_speed_datahandle, Quick_remember_speed_drag>();
         data.time_show = With<Text>("time").gameObject;
         data.big_score_show = GameObject.Find("Answers/gamewin/bigaward_panel/score_circle/Text");
         data.init_time = 3;
