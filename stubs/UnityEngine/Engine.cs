@@ -20,7 +20,7 @@ namespace UnityEngine
         static int steps;
 
         /// <summary>Game time in seconds: 50 fixed steps a second.</summary>
-        public static double time => steps * 0.02;
+        static double time => steps * 0.02;
 
         /// <summary>Host: the key counts as pressed down during the next step's Update.</summary>
         public static void PressKey(KeyCode key) => pressed.Add(key);

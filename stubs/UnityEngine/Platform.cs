@@ -19,14 +19,14 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height;
+        public int width;
     }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1080;
         public static int height { get; private set; } = 1920;
-        public static Resolution currentResolution => new Resolution { width = width, height = height };
+        public static Resolution currentResolution => new Resolution { width = width };
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
