@@ -89,7 +89,7 @@ public class Divide_reward : MonoBehaviour
             check_award = false;
             m_data.GetComponent<Divide_datahandle>().reward();
             end_ad();
-
+            return;
         }
         try
         {

@@ -82,11 +82,10 @@ public class Double_reward : MonoBehaviour  {
 
            
             end_ad();//强制终止
+            return;
         }
 
 
-        // Also runs after the time-out branch, but check_award is already false by then, so the
-        // next tick returns early.
         try
         {
             // If start_ad failed, mAndroidJavaObject is null; the exception lands in the catch,

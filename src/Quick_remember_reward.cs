@@ -74,7 +74,7 @@ public class Quick_remember_reward : MonoBehaviour
         else
         {
             time_count++;
-            // Timeout path; check_award is cleared so the reward is granted only once.
+            // Timeout path; it returns so the reward is granted only once.
             if (time_count > 300)
             {
                 time_count = 0;
@@ -84,6 +84,7 @@ public class Quick_remember_reward : MonoBehaviour
                 check_award = false;
                 m_data.GetComponent<Quick_remember_datahandle>().reward();
                 end_ad();
+                return;
             }
 
             try

@@ -82,8 +82,7 @@ public class War_reward : MonoBehaviour {
         }
         
         time_count ++;
-        // Timeout of about 300 fixed ticks (6 s at the default 0.02 s step). The status check
-        // below still runs that tick but no longer changes anything.
+        // Timeout of about 300 fixed ticks (6 s at the default 0.02 s step).
         if (time_count > 300)
         {
             time_count = 0;
@@ -92,6 +91,7 @@ public class War_reward : MonoBehaviour {
             check_award = false;
             m_data.GetComponent<war_datahandle>().reward();
             end_ad();
+            return;
         }
 
         try
