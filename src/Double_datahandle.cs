@@ -241,6 +241,8 @@ public class Double_datahandle : MonoBehaviour
         fitsound.Play();
 
         right_pairs = 0;
+        right_index = 5;
+        last_answer = true;
         
         resetButton();
     }

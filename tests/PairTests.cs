@@ -146,7 +146,10 @@ public class PairTests : Host
         ClearPair();
         Engine.Step(1202);
         Assert.Equal(18, Array.FindAll(pairs, p => p.GetChild(0).localScale.x == 1).Length);
+        int bin = BinOf(Find(-1));
+        Pick(Find(-1));
         Engine.Step(1);
+        Pick(Find(bin));
         for (int i = 0; i != 20; i++)
             Assert.True(Shown(i));
         ClearPair();
