@@ -22,6 +22,7 @@ public class war_speed_datahandle : MonoBehaviour
     int character_level = 1;
     public bool time_tick = true;
     public int init_time = 120;
+    int round_time;
     
     private Animator bigfail;
     private GameObject failicon;
@@ -64,6 +65,7 @@ public class war_speed_datahandle : MonoBehaviour
         big_percentage_show = GameObject.Find("Answers/gamewin/bigaward_panel/percent");
         share_score = GameObject.Find("Answers/score/Text");
         bigsweet =GameObject.Find("Answers/gamewin").GetComponent<Animator>();
+        round_time = init_time;
         food_lanes=new int[3];
         food_lanes[0] = 0;food_lanes[1] = 1;food_lanes[2] = 2;
         food_kinds=new int[3];
@@ -349,6 +351,8 @@ public class war_speed_datahandle : MonoBehaviour
         }
         m_progress = 0;
         character_level = 1;
+        init_time = round_time;
+        bigwin_start = 0;
         progress_image.GetComponent<Image>().fillAmount = m_progress;
         character_level_image.GetComponent<Text>().text = "" + character_level;
         // Level 1 here gives speed 1.9, unlike the 1.5 Dealwithright gives for the same level.

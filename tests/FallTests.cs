@@ -242,5 +242,7 @@ public class FallTests : Host
         data.nextCount();
         Assert.Equal("1", Level(data));
         Assert.Equal(-3.8f, Fall(), 3);
+        Engine.Step(49);
+        Assert.Equal("0:59", TextOf(data.time_show));
     }
 }
