@@ -106,8 +106,7 @@ public class City_speed_datahandle : MonoBehaviour
             {
                 int first = init_time / 60;
                 int second = init_time % 60;
-                // Seconds are not zero-padded: 65 shows as "1:5".
-                time_show.GetComponent<Text>().text = first + ":" + second;
+                time_show.GetComponent<Text>().text = first + ":" + second.ToString("00");
             }
             else if (bigwin_start == 0)
             {

@@ -66,12 +66,11 @@ public class Divide_speed_datahandle : MonoBehaviour{
         {
             time_circle = 0;
             init_time--;
-            // The clock text is not zero padded, so 65 seconds shows as "1:5".
             if (init_time >= 0)
             {
                 int fen = init_time / 60;
                 int miao = init_time % 60;
-                time_show.GetComponent<Text>().text = fen + ":" + miao;
+                time_show.GetComponent<Text>().text = fen + ":" + miao.ToString("00");
             }
             else
             {

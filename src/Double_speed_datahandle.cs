@@ -107,8 +107,7 @@ public class Double_speed_datahandle : MonoBehaviour {
             if (init_time >= 0) {
                 int m = init_time / 60;
                 int s = init_time % 60;
-                // Seconds are not zero-padded, so 65 shows as "1:5".
-                time_show.GetComponent<Text>().text = "" + m + ":" + s;
+                time_show.GetComponent<Text>().text = "" + m + ":" + s.ToString("00");
             } else {
                 // bigwin_start is still 0 only on the first tick past zero, so the end sound and
                 // animation start once.

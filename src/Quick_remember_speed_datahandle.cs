@@ -130,8 +130,7 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 				if (init_time >= 0) {
 					int new_min = init_time / 60;
 					int new_second = init_time % 60;
-					// Seconds are not zero-padded, so 65 shows as "1:5".
-					time_show.GetComponent<Text> ().text = new_min + ":" + new_second;
+					time_show.GetComponent<Text> ().text = new_min + ":" + new_second.ToString("00");
 				}
 				else{
 					// bigwin_start leaves 0 once the count-up begins and stays at 150 afterwards,

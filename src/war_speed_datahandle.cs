@@ -103,8 +103,7 @@ public class war_speed_datahandle : MonoBehaviour
                     int time_minite = init_time / 60;
                     int time_second = init_time % 60;
 
-                    // Seconds are not zero-padded, so 65 seconds shows as 1:5.
-                    time_show.GetComponent<Text>().text = time_minite +":"+time_second;
+                    time_show.GetComponent<Text>().text = time_minite +":"+time_second.ToString("00");
                 
                     
                 }

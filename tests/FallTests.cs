@@ -230,7 +230,7 @@ public class FallTests : Host
             Land(1, Right);
         data.init_time = 2;
         Engine.Step(50);
-        Assert.Equal("0:1", TextOf(data.time_show));
+        Assert.Equal("0:01", TextOf(data.time_show));
         Engine.Step(100);
         Assert.Equal("gamewin", State(GameObject.Find("Answers/gamewin")));
         Assert.Equal("2", TextOf(GameObject.Find("Answers/score/Text")));

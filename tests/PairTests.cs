@@ -206,7 +206,7 @@ public class PairTests : Host
         ClearPair();
         Assert.Equal("+2", TextOf(data.right_scores));
         Assert.Equal("3", TextOf(data.score_show));
-        Assert.Equal("0:1", TextOf(data.time_show));
+        Assert.Equal("0:01", TextOf(data.time_show));
         Engine.Step(97);
         Assert.Equal("gamewin", State(GameObject.Find("Answers/gamewin")));
         Engine.Step(151);

@@ -194,9 +194,9 @@ public class SortTests : Host
         SpeedRight();
         Assert.Equal("+2", TextOf(data.right_scores));
         Assert.Equal("3", TextOf(data.score_show));
-        Assert.Equal("0:2", TextOf(data.time_show));
+        Assert.Equal("0:02", TextOf(data.time_show));
         Engine.Step(97);
-        Assert.Equal("0:0", TextOf(data.time_show));
+        Assert.Equal("0:00", TextOf(data.time_show));
         Assert.Null(State(GameObject.Find("Answers/gamewin")));
         Engine.Step(50);
         Assert.Equal("gamewin", State(GameObject.Find("Answers/gamewin")));
@@ -275,7 +275,7 @@ public class SortTests : Host
         Assert.Equal("1", TextOf(data.score_show));
         Engine.Step(75);
         Assert.Equal(Vector3.one, ScaleOf(items[0].gameObject));
-        Assert.Equal("0:0", TextOf(data.time_show));
+        Assert.Equal("0:00", TextOf(data.time_show));
         Engine.Step(47);
         Assert.Equal("gamewin", State(GameObject.Find("Answers/gamewin")));
         Assert.Equal("1", TextOf(GameObject.Find("Answers/score/Text")));

@@ -225,9 +225,9 @@ public class TruckTests : Host
         Click(ok);
         Engine.Step(50);
         Assert.Equal("car1", Truck);
-        Assert.Equal("0:2", TextOf(data.time_show));
+        Assert.Equal("0:02", TextOf(data.time_show));
         Engine.Step(100);
-        Assert.Equal("0:0", TextOf(data.time_show));
+        Assert.Equal("0:00", TextOf(data.time_show));
         Engine.Step(50);
         Assert.Equal("gamewin", State(GameObject.Find("Answers/gamewin")));
         Assert.Equal("3", TextOf(GameObject.Find("Answers/score/Text")));
