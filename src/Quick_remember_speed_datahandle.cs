@@ -207,6 +207,10 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 			guan_animation.GetComponent<Animator> ().Play ("score_positive", 0, 0);
 			// The score changes now, but the label only updates 0.5 s later in WaitAndaddscore.
 			score = score + random_score;
+			percentage_score = (int)(score*1.0/1900.0*100);
+			if (percentage_score > 99) {
+				percentage_score = 99;
+			}
 
 			StartCoroutine (WaitAndaddscore (0.5f));
 			right_numbers = 0;
