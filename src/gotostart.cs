@@ -58,9 +58,7 @@ public class gotostart : MonoBehaviour {
 	void Update () {
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			// The back key loads previousscene directly; unlike OnClick, it neither hides the
-			// banner nor records the page end.
-			SceneManager.LoadScene(previousscene);
+			OnClick();
 		}
 	}
 
