@@ -139,6 +139,7 @@ public class titletostart : MonoBehaviour
         if (uwr.isHttpError || uwr.isNetworkError)
         {
             skipad();
+            yield break;
 
 
         }

@@ -38,7 +38,7 @@ public class titletostart_samsung : MonoBehaviour
         if (www.error != null)
         {
             m_info = "error";
-            yield return null;
+            yield break;
         }
         m_info = www.text;
 
