@@ -577,7 +577,7 @@ public class Double_datahandle : MonoBehaviour
 
     public void Judgeanswers(int index)
     {
-        if (categrates[answers[index]]== right_index)
+        if (categrates[answers[index]]== right_index && index != selected_index)
         {
             dealwithright(index);
         }

@@ -284,7 +284,7 @@ public class Double_speed_datahandle : MonoBehaviour {
     /// always goes through dealwithwrong.
     /// </summary>
     public void Judgeanswers(int index) {
-        if(categrates[answers[index]] == right_index) {
+        if(categrates[answers[index]] == right_index && index != selected_index) {
             dealwithright(index);
         } else {
             dealwithwrong(index);

@@ -88,6 +88,8 @@ public class PairTests : Host
         int a = Find(-1);
         int b = Find(BinOf(a), a);
         Pick(a);
+        Pick(a);
+        Assert.True(Shown(a));
         Assert.Equal(Vector3.one, ScaleOf(Mark(a)));
         Pick(b);
         Assert.False(Shown(a) || Shown(b));
@@ -201,6 +203,9 @@ public class PairTests : Host
         data.time_show = With<Text>("time").gameObject;
         data.init_time = 2;
         Engine.Step(3);
+        Pick(0);
+        Pick(0);
+        Assert.True(Shown(0));
         ClearPair();
         Assert.Equal("+1", TextOf(data.right_scores));
         ClearPair();
