@@ -18,7 +18,7 @@ public class City_speed_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBe
     // Use this for initialization
     void Start()
     {
-        RectTransform trans = base.gameObject.GetComponent<RectTransform>();
+        RectTransform trans = gameObject.GetComponent<RectTransform>();
         position = new Vector3();
         answer = new GameObject[4];
         // The order of this array must match the category codes in City_speed_datahandle: other,
@@ -55,7 +55,7 @@ public class City_speed_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBe
             update_time += 1;
             if (update_time > 2)
             {
-                base.gameObject.GetComponent<RectTransform>().position = position;
+                gameObject.GetComponent<RectTransform>().position = position;
                 update_pos = false;
             }
         }
@@ -73,7 +73,7 @@ public class City_speed_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBe
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        RectTransform trans = base.gameObject.GetComponent<RectTransform>();
+        RectTransform trans = gameObject.GetComponent<RectTransform>();
 
         float m_x = trans.position.x - answer[category].transform.position.x;
         // The vertical gap is multiplied by 0.4, so the hit zone reaches 2.5 times further up and
@@ -111,7 +111,7 @@ public class City_speed_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBe
 
     private void SetDraggedPosition(PointerEventData eventData)
     {
-        RectTransform trans = base.gameObject.GetComponent<RectTransform>();
+        RectTransform trans = gameObject.GetComponent<RectTransform>();
         Vector3 globalMousePos;
         if (RectTransformUtility.ScreenPointToWorldPointInRectangle(trans, eventData.position, eventData.pressEventCamera, out globalMousePos))
         {

@@ -17,7 +17,7 @@ public class Divide_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBeginD
     // Use this for initialization
     void Start()
     {
-        RectTransform trans = base.gameObject.GetComponent<RectTransform>();
+        RectTransform trans = gameObject.GetComponent<RectTransform>();
         position = new Vector3();
         answer = new GameObject[4];
         // This order must match the case order of setimagelayout and small_icons. It differs from
@@ -51,7 +51,7 @@ public class Divide_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBeginD
             update_time += 1;
             if (update_time > 2)
             {
-                base.gameObject.GetComponent<RectTransform>().position = position;
+                gameObject.GetComponent<RectTransform>().position = position;
                 update_pos = false;
             }
         }
@@ -69,7 +69,7 @@ public class Divide_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBeginD
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        RectTransform trans = base.gameObject.GetComponent<RectTransform>();
+        RectTransform trans = gameObject.GetComponent<RectTransform>();
 
         float m_x = trans.position.x - answer[index].transform.position.x;
         // Unlike the timed mode, the hit zone here is a plain circle, with no vertical scaling.
@@ -106,7 +106,7 @@ public class Divide_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBeginD
 
     private void SetDraggedPosition(PointerEventData eventData)
     {
-        RectTransform trans = base.gameObject.GetComponent<RectTransform>();
+        RectTransform trans = gameObject.GetComponent<RectTransform>();
         Vector3 globalMousePos;
         if (RectTransformUtility.ScreenPointToWorldPointInRectangle(trans, eventData.position, eventData.pressEventCamera, out globalMousePos))
         {
