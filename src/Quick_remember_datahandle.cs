@@ -592,31 +592,30 @@ public class Quick_remember_datahandle : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Despite the name, min ends as the highest star count, and every truck is raised to it with
-    /// progress cleared.
+    /// Every truck is raised to the highest star count, max_star, with progress cleared.
     /// </summary>
     public void reward()
     {
-        int min = 0;
+        int max_star = 0;
         for (int i = 0; i != 4; i++)
         {
-            if (star[i] > min)
+            if (star[i] > max_star)
             {
-                min = star[i];
+                max_star = star[i];
             }
         }
         for (int i = 0; i != 4; i++)
         {
-            star[i] = min;
+            star[i] = max_star;
             progress_star[i] = 0;
         }
-        for (int i = 0; i != min; i++)
+        for (int i = 0; i != max_star; i++)
         {
             m_stars[i].GetComponent<Image>().sprite = m_star_pic;
         }
         for (int i = 0; i != 5; i++)
         {
-            if (i < min)
+            if (i < max_star)
             {
                 award_garbage_star[i].GetComponent<Image>().sprite = m_star_pic;
             }

@@ -30,20 +30,18 @@ public class Quick_remember_reward : MonoBehaviour
         upgrading_background = GameObject.Find("Answers/upgrading_background");
         upgrading = GameObject.Find("Answers/upgrad_image");
         m_data = GameObject.Find("Datas");
-        // Width and height are swapped in naming: height holds the screen width and width the
-        // screen height.
-        int height = Screen.width;
-        int width = Screen.height;
-        double ratio = width * 1.0/ height;
+        int screen_width = Screen.width;
+        int screen_height = Screen.height;
+        double ratio = screen_height * 1.0/ screen_width;
         // On screens taller than 5:3, the splash ad height leaves a strip of 20 percent of 5/3 of
         // the width free; otherwise it takes the full height.
         if(ratio>=5.0/3.0)
         {
-            splash_height = width- (int)(height * 5.0 / 3.0 * 0.2);
+            splash_height = screen_height- (int)(screen_width * 5.0 / 3.0 * 0.2);
         }
         else
         {
-            splash_height = width;
+            splash_height = screen_height;
         }
       
     }
@@ -152,17 +150,17 @@ public class Quick_remember_reward : MonoBehaviour
         m_data.GetComponent<Quick_remember_datahandle>().pauselevel();
         this.GetComponent<Animator>().Play("idle", 0, 0);
         TalkingDataPlugin.TrackEventWithLabel(SceneManager.GetActiveScene().name, "reward");
-        int min = 0;
+        int max_star = 0;
         for (int i = 0; i != 4; i++)
         {
-            if (m_data.GetComponent<Quick_remember_datahandle>().star[i] > min)
+            if (m_data.GetComponent<Quick_remember_datahandle>().star[i] > max_star)
             {
-                min = m_data.GetComponent<Quick_remember_datahandle>().star[i];
+                max_star = m_data.GetComponent<Quick_remember_datahandle>().star[i];
             }
         }
         for (int i = 0; i != 5; i++)
         {
-            if (i < (min - 1))
+            if (i < (max_star - 1))
             {
                 stars[i].GetComponent<Image>().sprite = m_star_pic;
             }
@@ -170,9 +168,9 @@ public class Quick_remember_reward : MonoBehaviour
         }
         for (int i = 0; i != 5; i++)
         {
-            // The second row of stars shows min stars and the first row min - 1, before and after
-            // the upgrade; stars needs 10 entries.
-            if (i <= min - 1)
+            // The second row of stars shows max_star stars and the first row max_star - 1, before and
+            // after the upgrade; stars needs 10 entries.
+            if (i <= max_star - 1)
             {
                 stars[i + 5].GetComponent<Image>().sprite = m_star_pic;
             }

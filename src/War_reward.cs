@@ -156,11 +156,11 @@ public class War_reward : MonoBehaviour {
         TalkingDataPlugin.TrackEventWithLabel(SceneManager.GetActiveScene().name, "reward");
         m_data.GetComponent<war_datahandle>().godown = false;
 
-        int minstate = 0;
+        int max_star = 0;
         for (int i = 0; i != 4; i++)
         {
-            if (m_data.GetComponent<war_datahandle>().star[i] > minstate)
-                minstate = m_data.GetComponent<war_datahandle>().star[i];
+            if (m_data.GetComponent<war_datahandle>().star[i] > max_star)
+                max_star = m_data.GetComponent<war_datahandle>().star[i];
         }
 
         //背景上方的星星
@@ -168,7 +168,7 @@ public class War_reward : MonoBehaviour {
         {
             // Top row shows one star fewer than the highest bin. Old sprites are never cleared
             // back to empty here.
-            if (i < minstate - 1)
+            if (i < max_star - 1)
                 stars[i].GetComponent<Image>().sprite = m_star_pic;
 
         }
@@ -176,7 +176,7 @@ public class War_reward : MonoBehaviour {
         //背景的星星
         for (int i = 0; i != 5; i++)
         {
-            if (i <= minstate - 1)
+            if (i <= max_star - 1)
                 stars[i + 5].GetComponent<Image>().sprite = m_star_pic;
         }
         

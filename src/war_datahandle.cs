@@ -444,27 +444,27 @@ public class war_datahandle : MonoBehaviour
 
 
     /// <summary>
-    /// Despite the name minstate holds the highest star count. Every bin is raised to it, and
-    /// partial progress toward the next star is cleared.
+    /// Every bin is raised to the highest star count, and partial progress toward the next star
+    /// is cleared.
     /// </summary>
     public void reward()
     {
-        int minstate = 0;
+        int max_star = 0;
         for (int x = 0; x != 4; x++)
         {
-            if (star[x] > minstate)
-                minstate = star [x];
+            if (star[x] > max_star)
+                max_star = star [x];
         }
         for (int x = 0; x != 4; x++)
         {
-            star [x] = minstate;
-            show_star [x] = minstate;
+            star [x] = max_star;
+            show_star [x] = max_star;
             progress_star [x] = 0;
         }
 
         for (int x = 0; x != 4; x++)
         {
-            for (int y = 0; y != minstate; y++)
+            for (int y = 0; y != max_star; y++)
             {
                 m_stars [x * 5 + y].GetComponent<Image>().sprite = m_star_pic;
                 m_stars [x * 5 + y].transform.localScale = Vector3.one;
@@ -473,7 +473,7 @@ public class war_datahandle : MonoBehaviour
 
         for (int x = 0; x != 5; x++)
         {
-            if (x < minstate)
+            if (x < max_star)
                 award_garbage_star [x].GetComponent<Image>().sprite = m_star_pic;
             else
                 award_garbage_star [x].GetComponent<Image>().sprite = m_empty_star_pic;
