@@ -477,12 +477,12 @@ public class Double_datahandle : MonoBehaviour
 
         // Points are the combo times (stars + 1); a combo of 3 with 2 stars gives 9.
         score += lianji * (star[right_index]+1);
-        int i = lianji * (star[right_index] + 1);
-        if (i < 1)
+        int add_score = lianji * (star[right_index] + 1);
+        if (add_score < 1)
         {
-            i = 1;
+            add_score = 1;
         }
-        right_scores.GetComponent<Text>().text = "+" + i;
+        right_scores.GetComponent<Text>().text = "+" + add_score;
         right_scores.GetComponent<Animator>().Play("score_positive", 0, 0);
 
         // Clears the pending selection so the next click starts a new pair.

@@ -192,21 +192,21 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 			endsound.Play ();
 			car_index = 0;
 			view_mode = false;
-			int random_score = 0;
+			int score_calc = 0;
 			if (right_numbers >= 5) {
-				random_score = 5;
+				score_calc = 5;
 			}
 			if (right_numbers >= 10) {
-				random_score = 30;
+				score_calc = 30;
 			}
 			if (right_numbers == 15) {
-				random_score = 100;
+				score_calc = 100;
 			}
 			guan_scores.GetComponent<Animator> ().speed = (float)0.1;
-			guan_scores.GetComponent<Text> ().text = "+" + (random_score);
+			guan_scores.GetComponent<Text> ().text = "+" + score_calc;
 			guan_animation.GetComponent<Animator> ().Play ("score_positive", 0, 0);
 			// The score changes now, but the label only updates 0.5 s later in WaitAndaddscore.
-			score = score + random_score;
+			score = score + score_calc;
 			percentage_score = (int)(score*1.0/1900.0*100);
 			if (percentage_score > 99) {
 				percentage_score = 99;

@@ -15,8 +15,8 @@ public class War_slider : MonoBehaviour {
     {
 		// Any non-zero value shows the lane indicators. Fractions below 1 truncate to 0 and hide
 		// them.
-		int speed = (int)(sd.value);
-        if (speed == 0)
+		int slider_value = (int)sd.value;
+        if (slider_value == 0)
             m_data.GetComponent<war_datahandle> ().hideicon ();
         else
             m_data.GetComponent<war_datahandle> ().showicon ();

@@ -405,9 +405,9 @@ public class war_datahandle : MonoBehaviour
         foods[i].position = start_points[new_positionx].position;
         // Staggers items vertically by index. Item 0 starts at the start point, item 2 starts 200
         // ticks of first-speed travel above it.
-        float random = food_reset * i * 100;
+        float init_pos = food_reset * i * 100;
         foods[i].position = new Vector3(foods[i].position.x,
-                foods[i].position.y - random, foods[i].position.z);
+                foods[i].position.y - init_pos, foods[i].position.z);
     }
     
     IEnumerator WaitAndwin(float waitTime)
