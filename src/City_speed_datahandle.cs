@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class City_speed_datahandle : MonoBehaviour
 {
     Sprite[] m_images;
-    int[] categrates;
+    int[] categories;
     int car_index;
     public Sprite[] m_images_other;
     public Sprite[] m_images_reuse;
@@ -49,32 +49,32 @@ public class City_speed_datahandle : MonoBehaviour
         big_percentage_show = GameObject.Find("Answers/gamewin/bigaward_panel/percent");
 
         // Every sprite from the four category arrays goes into one pool, in the order other,
-        // kitchen, reuse, harm. categrates holds the category at the same index: 0 other, 1
+        // kitchen, reuse, harm. categories holds the category at the same index: 0 other, 1
         // kitchen, 2 reuse, 3 harm.
         m_images = new Sprite[m_images_other.Length + m_images_reuse.Length+ m_images_harm.Length+ m_images_kitchen.Length];
-        categrates = new int[m_images.Length];
+        categories = new int[m_images.Length];
 
         for (int i = 0; i != m_images_other.Length; i++)
         {
             m_images[i] = m_images_other[i];
-            categrates[i] = 0;
+            categories[i] = 0;
         }
         // The loop bounds use != and count on each range being exactly the length of its source
         // array. The kitchen block begins right after the other block.
         for (int i = m_images_other.Length; i != m_images_other.Length+m_images_kitchen.Length; i++)
         {
             m_images[i] = m_images_kitchen[i- m_images_other.Length];
-            categrates[i] = 1;
+            categories[i] = 1;
         }
         for (int i = m_images_other.Length+ m_images_kitchen.Length; i != m_images_other.Length + m_images_kitchen.Length+ m_images_reuse.Length; i++)
         {
             m_images[i] = m_images_reuse[i - (m_images_other.Length + m_images_kitchen.Length)];
-            categrates[i] = 2;
+            categories[i] = 2;
         }
         for (int i = m_images_other.Length + m_images_kitchen.Length+ m_images_reuse.Length; i != m_images.Length; i++)
         {
             m_images[i] = m_images_harm[i - (m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length)];
-            categrates[i] = 3;
+            categories[i] = 3;
         }
         garbages = new GameObject[garbage_pairs.Length];
         // The fixed size 8 must match the length of garbage_pairs, because setAnswers writes to
@@ -187,7 +187,7 @@ public class City_speed_datahandle : MonoBehaviour
         for (int i = 0; i != 8; ++i)
         {
             garbages[i].GetComponent<Image>().sprite = m_images[answers[i]];
-            garbages[i].GetComponent<City_speed_drag>().category = categrates[answers[i]];
+            garbages[i].GetComponent<City_speed_drag>().category = categories[answers[i]];
             garbage_pairs[i].transform.localScale = Vector3.one;
         }
     }
@@ -201,7 +201,7 @@ public class City_speed_datahandle : MonoBehaviour
         int result= Random.Range(0, m_images.Length);
         answers[index] = result;
         garbages[index].GetComponent<Image>().sprite = m_images[answers[index]];
-        garbages[index].GetComponent<City_speed_drag>().category = categrates[answers[index]];
+        garbages[index].GetComponent<City_speed_drag>().category = categories[answers[index]];
         // Scales the child back up, undoing the zero scale that dealwithright set on it.
         garbages[index].transform.localScale = Vector3.one;
     }
@@ -277,7 +277,7 @@ public class City_speed_datahandle : MonoBehaviour
     public void Judgeanswers(int index)
     {
         // car_index is never assigned in this class, so this compares against its default of 0.
-        if (categrates[answers[index]] == car_index)
+        if (categories[answers[index]] == car_index)
         {
             dealwithright(index);
         }

@@ -64,7 +64,7 @@ public class Divide_datahandle : MonoBehaviour
     public bool time_circle;
     public GameObject time_animation;
     bool start_circle_count;
-    int time_ciccle_count;
+    int time_circle_count;
 
     public Transform show_indicator;
     // Use this for initialization
@@ -121,10 +121,10 @@ public class Divide_datahandle : MonoBehaviour
         if (!time_circle|| !start_circle_count)
             return;
 
-        time_ciccle_count++;
+        time_circle_count++;
         // 330 fixed steps is about 6.6 s at the default step. After that the item counts as timed
         // out.
-        if (time_ciccle_count > 330)
+        if (time_circle_count > 330)
         {
             overtime();
         }
@@ -227,7 +227,7 @@ public class Divide_datahandle : MonoBehaviour
     }
     public void restartlevel()
     {
-        time_ciccle_count = 0;
+        time_circle_count = 0;
         startlevel();
     }
 

@@ -17,7 +17,7 @@ public class Double_datahandle : MonoBehaviour
     /// Bin per merged sprite: 0 other, 1 kitchen, 2 recyclable, 3 hazardous; the same numbering
     /// indexes star, progress_star and garbage_pets.
     /// </summary>
-    int[]                               categrates;
+    int[]                               categories;
     public Sprite[]                     m_images_other;
     public Sprite[]                     m_images_reuse;
     public Sprite[]                     m_images_harm;
@@ -86,7 +86,7 @@ public class Double_datahandle : MonoBehaviour
 
     public GameObject time_animation;
     bool start_circle_count;
-    int time_ciccle_count;
+    int time_circle_count;
     // Use this for initialization
     void Start () {
 
@@ -122,30 +122,30 @@ public class Double_datahandle : MonoBehaviour
         awardsweet = GameObject.Find("Answers/awardwin").GetComponent<Animator>();
         //图片合并算法
         m_images = new Sprite[m_images_other.Length + m_images_reuse.Length + m_images_harm.Length + m_images_kitchen.Length];
-        categrates = new int[m_images.Length];
+        categories = new int[m_images.Length];
         //复制其他垃圾图片
         for (int i = 0; i != m_images_other.Length; i++)
         {
             m_images[i] = m_images_other[i];
-            categrates[i] = 0;
+            categories[i] = 0;
         }
         //复制厨余图片
         for (int i = m_images_other.Length; i != m_images_other.Length + m_images_kitchen.Length; i++)
         {
             m_images[i] = m_images_kitchen[i- m_images_other.Length];
-            categrates[i] = 1;
+            categories[i] = 1;
         }
         //复制可回收图片
         for (int i = m_images_other.Length + m_images_kitchen.Length; i != m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i++)
         {
             m_images[i] = m_images_reuse[i - (m_images_other.Length + m_images_kitchen.Length)];
-            categrates[i] = 2;
+            categories[i] = 2;
         }
         //复制有害图片
         for (int i = m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i != m_images.Length; i++)
         {
             m_images[i] = m_images_harm[i- (m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length)];
-            categrates[i] = 3;
+            categories[i] = 3;
         }
 
         //给图片赋值
@@ -221,10 +221,10 @@ public class Double_datahandle : MonoBehaviour
         {
             return;
         }
-        time_ciccle_count++;
+        time_circle_count++;
         // At 50 fixed ticks per second, 1230 ticks is about 24.6 seconds per round. The count is
         // not reset here, so overtime fires every tick until restartlevel runs.
-        if (time_ciccle_count > 1230)
+        if (time_circle_count > 1230)
         {
             overtime();
         }
@@ -369,18 +369,18 @@ public class Double_datahandle : MonoBehaviour
             // slot 4 of m_garbage_icons.
             if (1 == PlayerPrefs.GetInt("kitchen_index"))
             {
-                if(1== categrates[answers[i]])
+                if(1== categories[answers[i]])
                 {
                     garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[4];
                 }
                 else
                 {
-                    garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[categrates[answers[i]]];
+                    garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[categories[answers[i]]];
                 }
             }
             else
             {
-                garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[categrates[answers[i]]];
+                garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[categories[answers[i]]];
             }
             
             garbage_pairs[i].localScale = Vector3.one;
@@ -544,7 +544,7 @@ public class Double_datahandle : MonoBehaviour
         garbages_forbiddens[index].transform.localScale = Vector3.one;
 
         // The next click matches when its bin equals this one.
-        right_index = categrates[answers[index]];
+        right_index = categories[answers[index]];
 
         selected_index = index;
 
@@ -577,7 +577,7 @@ public class Double_datahandle : MonoBehaviour
 
     public void Judgeanswers(int index)
     {
-        if (categrates[answers[index]]== right_index && index != selected_index)
+        if (categories[answers[index]]== right_index && index != selected_index)
         {
             dealwithright(index);
         }
@@ -645,7 +645,7 @@ public class Double_datahandle : MonoBehaviour
 
     public void restartlevel()
     {
-        time_ciccle_count = 0;
+        time_circle_count = 0;
         
         startlevel();
     }

@@ -12,7 +12,7 @@ public class Double_speed_datahandle : MonoBehaviour {
     //存储所有图片对象指针
     private Sprite[] m_images;
     //存储该种类物品的类型
-    private int[] categrates;
+    private int[] categories;
     public Sprite[] m_images_other;
     public Sprite[] m_images_reuse;
     public Sprite[] m_images_harm;
@@ -67,18 +67,18 @@ public class Double_speed_datahandle : MonoBehaviour {
         m_images = new Sprite[m_images_other.Length + m_images_reuse.Length + m_images_harm.Length + m_images_kitchen.Length];
         // Category codes: 0 other, 1 kitchen, 2 reuse, 3 harm. The pool is laid out in that order,
         // not the order the arrays are declared, and setAnswers relies on these offsets.
-        categrates = new int[m_images.Length];
+        categories = new int[m_images.Length];
         for (int i = 0; i != m_images_other.Length; ++i) {
-            m_images[i] = m_images_other[i]; categrates[i] = 0;
+            m_images[i] = m_images_other[i]; categories[i] = 0;
         }
         for (int i = m_images_other.Length; i != m_images_other.Length + m_images_kitchen.Length; ++i) {
-            m_images[i] = m_images_kitchen[i - m_images_other.Length]; categrates[i] = 1;
+            m_images[i] = m_images_kitchen[i - m_images_other.Length]; categories[i] = 1;
         }
         for (int i = m_images_other.Length + m_images_kitchen.Length; i != m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; ++i) {
-            m_images[i] = m_images_reuse[i - m_images_other.Length - m_images_kitchen.Length]; categrates[i] = 2;
+            m_images[i] = m_images_reuse[i - m_images_other.Length - m_images_kitchen.Length]; categories[i] = 2;
         }
         for (int i = m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i != m_images.Length; ++i) {
-            m_images[i] = m_images_harm[i - m_images_other.Length - m_images_kitchen.Length - m_images_reuse.Length]; categrates[i] = 3;
+            m_images[i] = m_images_harm[i - m_images_other.Length - m_images_kitchen.Length - m_images_reuse.Length]; categories[i] = 3;
         }
         //获取题目按钮图片，各自按钮禁止图片
         garbages = new GameObject[garbage_pairs.Length];
@@ -261,7 +261,7 @@ public class Double_speed_datahandle : MonoBehaviour {
         garbages_forbiddens[index].transform.localScale = Vector3.one;
         // The first pick of a pair is handled here: its category becomes the target for the next
         // click.
-        right_index = categrates[answers[index]];
+        right_index = categories[answers[index]];
         selected_index = index;
     }
     public void resetButton() {
@@ -284,7 +284,7 @@ public class Double_speed_datahandle : MonoBehaviour {
     /// always goes through dealwithwrong.
     /// </summary>
     public void Judgeanswers(int index) {
-        if(categrates[answers[index]] == right_index && index != selected_index) {
+        if(categories[answers[index]] == right_index && index != selected_index) {
             dealwithright(index);
         } else {
             dealwithwrong(index);

@@ -10,7 +10,7 @@ public class Quick_remember_datahandle : MonoBehaviour {
     AndroidJavaObject mAndroidJavaObject;
 
     Sprite[] m_images;
-    int[] categrates;
+    int[] categories;
     public Sprite[] m_images_other;
     public Sprite[] m_images_reuse;
     public Sprite[] m_images_harm;
@@ -71,7 +71,7 @@ public class Quick_remember_datahandle : MonoBehaviour {
     public bool time_circle = false;
     public GameObject time_animation;
     bool start_circle_count;
-    int time_ciccle_count;
+    int time_circle_count;
 
  
     void Start()
@@ -87,33 +87,33 @@ public class Quick_remember_datahandle : MonoBehaviour {
         awardsweet = GameObject.Find("Answers/awardwin").GetComponent<Animator>();
         car_go = GameObject.Find("Answers/car").GetComponent<Animator>();
         // m_images is the four sprite lists joined in the order other, kitchen, reuse, harm;
-        // categrates holds the bin number 0-3 for each slot, so both arrays share one index.
+        // categories holds the bin number 0-3 for each slot, so both arrays share one index.
         m_images = new Sprite[m_images_other.Length + m_images_reuse.Length + m_images_harm.Length + m_images_kitchen.Length];
-        categrates = new int[m_images.Length];
+        categories = new int[m_images.Length];
         for (int i = 0; i != m_images_other.Length; i++)
         {
 
             m_images[i] = m_images_other[i];
-            categrates[i] = 0;
+            categories[i] = 0;
         }
         // Kitchen sprites come second and get category 1, even though the field is declared after
         // harm; the car index must match these numbers for Judgeanswers to accept an answer.
         for (int i = m_images_other.Length; i != m_images_other.Length + m_images_kitchen.Length; i++)
         {
             m_images[i] = m_images_kitchen[i-m_images_other.Length];
-            categrates[i] = 1;
+            categories[i] = 1;
         }
         for (int i = m_images_other.Length + m_images_kitchen.Length; i != m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i++)
         {
 
             m_images[i] = m_images_reuse[i - (m_images_other.Length + m_images_kitchen.Length)];
-            categrates[i] = 2;
+            categories[i] = 2;
         }
         for (int i = m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i != m_images.Length; i++)
         {
 
             m_images[i] = m_images_harm[i - (m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length)];
-            categrates[i] = 3;
+            categories[i] = 3;
         }
         garbages = new GameObject[garbage_pairs.Length];
         garbages_signs = new GameObject[garbage_pairs.Length];
@@ -194,10 +194,10 @@ public class Quick_remember_datahandle : MonoBehaviour {
         // Counts fixed steps only while a level runs with the timer on; past 440 steps the trucks
         // leave as if time ran out.
         if (!time_circle || !start_circle_count) return;
-        time_ciccle_count++;
-        print(time_ciccle_count);
+        time_circle_count++;
+        print(time_circle_count);
         // overtime pauses the level, which stops the counter, so cars_go fires once per timeout.
-        if (time_ciccle_count>440)
+        if (time_circle_count>440)
         {
             overtime();
         }
@@ -216,7 +216,7 @@ public class Quick_remember_datahandle : MonoBehaviour {
     public void restartlevel()
     {
         
-        time_ciccle_count = 0;
+        time_circle_count = 0;
         startlevel();
     }
 
@@ -388,15 +388,15 @@ public class Quick_remember_datahandle : MonoBehaviour {
             garbages[i].GetComponent<Image>().sprite = m_images[answers[i]];
             // With kitchen_index 1, kitchen items show the alternate bin icon in slot 4 instead of
             // icon 1.
-            if (1==PlayerPrefs.GetInt("kitchen_index")&&1==categrates[answers[i]])
+            if (1==PlayerPrefs.GetInt("kitchen_index")&&1==categories[answers[i]])
             {
                 garbages_signs[i].GetComponent<Image>().sprite = m_garbage_icons[4];
                 garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[4];
             }
             else
             {
-                garbages_signs[i].GetComponent<Image>().sprite = m_garbage_icons[categrates[answers[i]]];
-                garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[categrates[answers[i]]];
+                garbages_signs[i].GetComponent<Image>().sprite = m_garbage_icons[categories[answers[i]]];
+                garbages_small_icons[i].GetComponent<Image>().sprite = m_garbage_icons[categories[answers[i]]];
             }
             
             garbage_pairs[i].localScale = Vector3.one;
@@ -582,7 +582,7 @@ public class Quick_remember_datahandle : MonoBehaviour {
     {
         steps++;
         print(steps);
-        if (categrates[answers[index]]==car_index)
+        if (categories[answers[index]]==car_index)
         {
             dealwithright(index);
         }

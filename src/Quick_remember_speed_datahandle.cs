@@ -15,7 +15,7 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 
 	private Sprite[] m_images;
 
-	private int[] categrates;
+	private int[] categories;
 	private int car_index;
 
 	public Sprite[] m_images_other;
@@ -81,26 +81,26 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 
 		car_go = GameObject.Find ("Answers/car").GetComponent<Animator> ();
 
-		// Items are concatenated in the order other, kitchen, reuse, harm, and categrates tags
+		// Items are concatenated in the order other, kitchen, reuse, harm, and categories tags
 		// them 0..3 in that same order. Judgeanswers compares the tag with car_index, so truck 0
 		// takes other, truck 1 kitchen, truck 2 reuse and truck 3 harm.
 		m_images = new Sprite[m_images_other.Length + m_images_reuse.Length + m_images_harm.Length + m_images_kitchen.Length];
-		categrates = new int[m_images.Length];
+		categories = new int[m_images.Length];
 		for (int i = 0; i != m_images_other.Length; i++) {
 			m_images [i] = m_images_other [i];
-			categrates [i] = 0;
+			categories [i] = 0;
 		}
 		for (int i = m_images_other.Length; i != m_images_other.Length + m_images_kitchen.Length; i++) {
 			m_images [i] = m_images_kitchen [i - m_images_other.Length];
-			categrates [i] = 1;
+			categories [i] = 1;
 		}
 		for (int i = m_images_other.Length + m_images_kitchen.Length; i != m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i++) {
 			m_images [i] = m_images_reuse [i - m_images_other.Length - m_images_kitchen.Length];
-			categrates [i] = 2;
+			categories [i] = 2;
 		}
 		for (int i = m_images_other.Length + m_images_kitchen.Length + m_images_reuse.Length; i != m_images.Length; i++) {
 			m_images [i] = m_images_harm [i - m_images_other.Length - m_images_kitchen.Length - m_images_reuse.Length];
-			categrates [i] = 3;
+			categories [i] = 3;
 		}
 		garbages = new GameObject[garbage_pairs.Length];
 		garbages_signs = new GameObject[garbage_pairs.Length];
@@ -281,10 +281,10 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 		for (int i = 0; i != 15; i++) {
 			garbages [i].GetComponent<Image> ().sprite = m_images [answers [i]];
 			// With kitchen_index 1, kitchen items show icon 4 instead of icon 1.
-			if (PlayerPrefs.GetInt ("kitchen_index") == 1 && categrates [answers [i]] == 1) {
+			if (PlayerPrefs.GetInt ("kitchen_index") == 1 && categories [answers [i]] == 1) {
 				garbages_signs [i].GetComponent<Image> ().sprite = m_garbage_icons [4];
 			} else {
-				garbages_signs [i].GetComponent<Image> ().sprite = m_garbage_icons [categrates [answers [i]]];
+				garbages_signs [i].GetComponent<Image> ().sprite = m_garbage_icons [categories [answers [i]]];
 			}
 			garbage_pairs [i].localScale = Vector3.one;
 		}
@@ -398,7 +398,7 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 
 	public void Judgeanswers(int index)
 	{
-		if (categrates [answers [index]] == car_index) {
+		if (categories [answers [index]] == car_index) {
 			dealwithright (index);
 		} else {
 			dealwithwrong (index);

@@ -19,7 +19,7 @@ public class Remember_datahandle : MonoBehaviour {
 	private GameObject garbage;
 	private GameObject teach_garbage;
 	private GameObject teach_garbage_icon;
-	private GameObject view_speed_splider;
+	private GameObject view_speed_slider;
 	private float view_speed;
 
 	private GameObject teach_panel;
@@ -47,7 +47,7 @@ public class Remember_datahandle : MonoBehaviour {
 
 		teach_panel = GameObject.Find ("Answers/teach");
 		exercise_panel = GameObject.Find ("Answers/exercise");
-		view_speed_splider = GameObject.Find ("Answers/teach/Slider");
+		view_speed_slider = GameObject.Find ("Answers/teach/Slider");
 
 		bigsweet = GameObject.Find ("Answers/gamewin").GetComponent<Animator> ();
 		againsweet = GameObject.Find ("Answers/teach/again").GetComponent<Animator> ();
@@ -77,7 +77,7 @@ public class Remember_datahandle : MonoBehaviour {
 			garbage.transform.localScale = Vector3.one;
 		} else {
 			// On a 0–1 slider, value 0 gives 6.75 s, 0.5 gives 4.5 s, and 1 gives 2.25 s per item.
-			view_speed = 4.5f + (0.5f - view_speed_splider.GetComponent<Slider> ().value) * 4.5f;
+			view_speed = 4.5f + (0.5f - view_speed_slider.GetComponent<Slider> ().value) * 4.5f;
 			StartCoroutine (Nextview (view_speed));
 		}
 	}

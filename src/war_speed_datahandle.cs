@@ -100,10 +100,10 @@ public class war_speed_datahandle : MonoBehaviour
 
                 if (init_time >= 0)
                 {
-                    int time_minite = init_time / 60;
+                    int time_minute = init_time / 60;
                     int time_second = init_time % 60;
 
-                    time_show.GetComponent<Text>().text = time_minite +":"+time_second.ToString("00");
+                    time_show.GetComponent<Text>().text = time_minute +":"+time_second.ToString("00");
                 
                     
                 }
