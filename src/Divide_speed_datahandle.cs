@@ -94,13 +94,13 @@ public class Divide_speed_datahandle : MonoBehaviour{
             if (bigwin_start < 150)
             {
                 bigwin_start++;
-                big_score_show.GetComponent<Text>().text = "" + (int)(score * ((double)bigwin_start / 150.0));
+                big_score_show.GetComponent<Text>().text = "" + (int)(score * (bigwin_start / 150.0));
                 
                 // Only 80 and above gets the animated "beat N% of users" text; lower bands get a
                 // fixed message once the count-up ends.
                 if (percentage_score >= 80)
                 {
-                    big_percentage_show.GetComponent<Text>().text = "超越了" + (int)(percentage_score * ((double)bigwin_start / 150.0)) + "%用户";
+                    big_percentage_show.GetComponent<Text>().text = "超越了" + (int)(percentage_score * (bigwin_start / 150.0)) + "%用户";
                 }
             }
             else 
@@ -176,7 +176,7 @@ public class Divide_speed_datahandle : MonoBehaviour{
     {
         score+= lianji;
         // Percentile shown is score/10, capped at 99; a score of 450 reads as 45.
-        percentage_score = (int)((double)score / 1000.0 * 100);
+        percentage_score = (int)(score / 1000.0 * 100);
         if (percentage_score > 99)
         {
             percentage_score = 99;

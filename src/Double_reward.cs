@@ -33,13 +33,13 @@ public class Double_reward : MonoBehaviour  {
         int screen_height = Screen.height;
         // On screens taller than 5:3 the splash height is reduced by a fifth of a 5:3 area; at
         // 1080x2160 that is 2160 - 360 = 1800.
-        if (((double)screen_height) / ((double)screen_width) >= 5.0 / 3.0)
+        if ((double)screen_height / screen_width >= 5.0 / 3.0)
         {
-            splash_height = screen_height - (int)(((double)screen_width) * 5.0 / 3.0 * 0.2);
+            splash_height = screen_height - (int)(screen_width * 5.0 / 3.0 * 0.2);
         }
         else
         {
-            splash_height = (int)screen_height;
+            splash_height = screen_height;
         }
 
     }

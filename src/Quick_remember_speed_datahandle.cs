@@ -202,12 +202,12 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 			if (right_numbers == 15) {
 				score_calc = 100;
 			}
-			guan_scores.GetComponent<Animator> ().speed = (float)0.1;
+			guan_scores.GetComponent<Animator> ().speed = 0.1f;
 			guan_scores.GetComponent<Text> ().text = "+" + score_calc;
 			guan_animation.GetComponent<Animator> ().Play ("score_positive", 0, 0);
 			// The score changes now, but the label only updates 0.5 s later in WaitAndaddscore.
 			score = score + score_calc;
-			percentage_score = (int)(score*1.0/1900.0*100);
+			percentage_score = (int)(score/1900.0*100);
 			if (percentage_score > 99) {
 				percentage_score = 99;
 			}
@@ -347,7 +347,7 @@ public class Quick_remember_speed_datahandle : MonoBehaviour
 		fitsound.Play ();
 		car_go.Play ("cars_fill", 0, 0);
 		score = score + lianji;
-		percentage_score = (int)(score*1.0/1900.0*100);
+		percentage_score = (int)(score/1900.0*100);
 		if (percentage_score > 99) {
 			percentage_score = 99;
 		}

@@ -30,7 +30,7 @@ public class War_speed_drag : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         position.y = currentRect.position.y;
         position.z = currentRect.position.z;
         // Scales the rect width by screen width over an 800-pixel baseline, taking 80 percent.
-        m_distance = ((Screen.currentResolution.width * 1.0f) / (800.0f)) * currentRect.sizeDelta.x*0.8f;
+        m_distance = Screen.currentResolution.width / 800.0f * currentRect.sizeDelta.x*0.8f;
     }
 
     // Update is called once per frame
