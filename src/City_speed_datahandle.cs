@@ -222,7 +222,7 @@ public class City_speed_datahandle : MonoBehaviour
     /// </summary>
     public void dealwithright(int index)
     {
-        garbages[index].transform.localScale = new Vector3(0, 0, 0);
+        garbages[index].transform.localScale = Vector3.zero;
         fitsound.Play();
         score += lianji;
         // Maps the score onto a percentage with 1000 points as 100%, capped at 99. Example: 456

@@ -87,7 +87,6 @@ public class City_speed_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBe
         }
         else
         {
-            bool position_tick = false;
             for (int i=0;i!=4;++i)
             {
                 if (category != i)
@@ -98,7 +97,6 @@ public class City_speed_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBe
                     // more than one wrong response.
                     if (m_x * m_x + m_y * m_y < m_distance * m_distance)
                     {
-                        position_tick = true;
                         m_data.GetComponent<City_speed_datahandle>().dealwithwrong();
                     }
                 }

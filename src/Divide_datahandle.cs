@@ -113,7 +113,7 @@ public class Divide_datahandle : MonoBehaviour
 
     public void hideicon()
     {
-        show_indicator.localScale = new Vector3(0, 0, 0);
+        show_indicator.localScale = Vector3.zero;
     }
 
     void FixedUpdate()

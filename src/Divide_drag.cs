@@ -79,14 +79,13 @@ public class Divide_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBeginD
         {
             // Hides the item until setAnswers scales it back to one. The position reset below
             // still runs.
-            trans.localScale = new Vector3(0,0,0);
+            trans.localScale = Vector3.zero;
             answer[index].transform.localScale = Vector3.one;
             answer[index].GetComponent<Animator>().Play("right", 0, 0);
             m_data.GetComponent<Divide_datahandle>().smallnextcount();
         }
         else
         {
-            bool position_tick = false;
             for (int i=0;i!=4;++i)
             {
                 if (index != i)
@@ -95,7 +94,6 @@ public class Divide_drag : MonoBehaviour, IEndDragHandler, IDragHandler, IBeginD
                     m_y = trans.position.y - answer[i].transform.position.y;
                     if (m_x * m_x + m_y * m_y < m_distance * m_distance)
                     {
-                        position_tick = true;
                         m_data.GetComponent<Divide_datahandle>().dealwithwrong();
                     }
                 }

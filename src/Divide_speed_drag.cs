@@ -100,7 +100,6 @@ public class Divide_speed_drag : MonoBehaviour, IDragHandler, IBeginDragHandler,
         //否，回复原状态，判断选择的是否是下面三个选项。
         else
         {
-            bool new_wrong = false;
             for (int i = 0; i != 4; i++)
             {
                 //不能是原来的提示框
@@ -112,7 +111,6 @@ public class Divide_speed_drag : MonoBehaviour, IDragHandler, IBeginDragHandler,
                     //是,按答错处理
                     if (distance_x * distance_x + distance_y * distance_y < m_distance * m_distance)
                     {
-                        new_wrong = true;
                         m_data.GetComponent<Divide_speed_datahandle>().dealwithwrong();
                     }
                 }

@@ -420,7 +420,7 @@ public class Quick_remember_datahandle : MonoBehaviour {
                 garbages_signs[i].transform.localScale = Vector3.zero;
                 if (show_indicator)
                 {
-                    garbages_small_icons[i].transform.localScale =Vector3.one; ;
+                    garbages_small_icons[i].transform.localScale =Vector3.one;
                 }
                 else
                 {

@@ -65,8 +65,6 @@ public class Quick_remember_drag : MonoBehaviour, IBeginDragHandler, IDragHandle
     public void OnEndDrag(PointerEventData eventData)
     {
         RectTransform rt = gameObject.GetComponent<RectTransform>();
-        Vector3 v3 = rt.position;
-        Vector3 v4 = answer.transform.position;
       
         float diff = rt.position.y- answer.transform.position.y;
         float dis = diff*diff;
